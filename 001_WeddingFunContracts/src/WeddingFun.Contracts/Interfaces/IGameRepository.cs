@@ -1,0 +1,10 @@
+using WeddingFun.Contracts.Models;
+
+namespace WeddingFun.Contracts.Interfaces
+{
+    public interface IGameRepository : IRepository
+    {
+        GameModel GetGameModel();
+        void SetGameModel(GameModel game);
+    }
+}

@@ -1,0 +1,9 @@
+namespace WeddingFun.Contracts.Interfaces
+{
+    public interface IRepository
+    {
+        bool IsCreated { get; }
+
+        void Create();
+    }
+}
