@@ -32,11 +32,11 @@ namespace WeddingFun.Contracts.Utils
 
         public static Regex VALUATION_REGEX { get { return new Regex("[^0-9.-]+"); } }
         public static string DatabaseFileExtension { get { return ".wfd"; } }
-        public static string WorkspacePath { get { return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\NorriVik\\Wedding Battle\\"; } }
+        public static string WorkspacePath { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "NorriVik", "Wedding Battle") + Path.DirectorySeparatorChar; } }
         public static DirectoryInfo WorkspaceDirectory { get { return GetOrCreateDirectory(WorkspacePath); } }
-        public static string DatabasePath { get { return WorkspacePath + "Database\\"; } }
+        public static string DatabasePath { get { return Path.Combine(WorkspacePath, "Database") + Path.DirectorySeparatorChar; } }
         public static DirectoryInfo DatabaseDirectory { get { return GetOrCreateDirectory(DatabasePath); } }
-        public static string ImagesPath { get { return DatabasePath + "Images\\"; } }
+        public static string ImagesPath { get { return Path.Combine(DatabasePath, "Images") + Path.DirectorySeparatorChar; } }
         public static DirectoryInfo ImagesDirectory { get { return GetOrCreateDirectory(ImagesPath); } }
 
         private static DirectoryInfo GetOrCreateDirectory(string path)

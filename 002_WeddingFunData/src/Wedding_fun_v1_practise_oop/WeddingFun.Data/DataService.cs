@@ -76,6 +76,7 @@ namespace WeddingFun.Data
 
           public DataService()
           {
+               Guard.IsTrue(Constants.DatabaseDirectory.Exists);
                game = new GameRepository(gamePath);
                competitors = new CompetitorsRepository(competitorsPath);
                answers = new AnswersRepository(answersPath);
