@@ -73,7 +73,7 @@ namespace WeddingFun.Contracts.Utils
                     type = type.GetGenericTypeDefinition();
                 }
                 allowedTypes.Add(type);
-                if (!type.Assembly.GlobalAssemblyCache)
+                if (type.Assembly != typeof(object).Assembly)
                 {
                     allowedAssemblies.Add(type.Assembly);
                 }
