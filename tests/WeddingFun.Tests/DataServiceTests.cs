@@ -187,12 +187,12 @@ namespace WeddingFun.Tests
         public void ListsAQuestionsAnswersByIdAndDeletesThem()
         {
             data.Answers.Create();
-            var second = new AnswerModel() { Id = 2, QuestionId = 1, Text = "Rome" };
+            var second = new AnswerModel() { Id = 2, QuestionId = 1, Text = "Paris" };
             data.Answers.SaveAnswerModel(second);
-            data.Answers.SaveAnswerModels(new[] { new AnswerModel() { Id = 1, QuestionId = 1, Text = "Paris" },
+            data.Answers.SaveAnswerModels(new[] { new AnswerModel() { Id = 1, QuestionId = 1, Text = "Rome" },
                 new AnswerModel() { QuestionId = 2, Text = "Oslo" } });
 
-            Assert.Equal(new[] { "Paris", "Rome" }, data.Answers.GetQuestionAnswerModels(1).Select(x => x.Text));
+            Assert.Equal(new[] { "Rome", "Paris" }, data.Answers.GetQuestionAnswerModels(1).Select(x => x.Text));
             data.Answers.DeleteAnswerModel(second);
             data.Answers.DeleteAnswerModels(data.Answers.GetQuestionAnswerModels(1));
             Assert.Empty(data.Answers.GetQuestionAnswerModels(1));
