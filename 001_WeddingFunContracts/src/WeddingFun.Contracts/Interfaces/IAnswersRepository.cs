@@ -6,7 +6,7 @@ namespace WeddingFun.Contracts.Interfaces
     {
         AnswerModel[] GetQuestionAnswerModels(int questionId);
         void SaveAnswerModel(AnswerModel model);
-        void SaveAnswerModels(AnswerModel[] model);
+        void SaveAnswerModels(AnswerModel[] models);
         void DeleteAnswerModel(AnswerModel model);
         void DeleteAnswerModels(AnswerModel[] answers);
     }
