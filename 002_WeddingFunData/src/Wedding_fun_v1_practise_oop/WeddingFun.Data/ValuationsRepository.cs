@@ -21,8 +21,7 @@ namespace WeddingFun.Data
           public ValuationModel[] GetValuationModelsByRound(int roundId)
           {
                logger.Debug("Get first round valuations model request");
-               ValuationModel[] valuations = GetItems().ToArray();
-               return valuations.Where(x => x.RoundId == roundId).ToArray();
+               return GetItems().Where(x => x.RoundId == roundId).ToArray();
           }
           public ValuationModel GetValuationModel(int id)
           {
